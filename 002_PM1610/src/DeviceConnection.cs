@@ -24,6 +24,14 @@ namespace PM1610
         /// opened.
         /// </summary>
         private bool _isPortInit = false;
+
+        /// <summary>
+        /// The connection info of a PM1610 carries its COM port and baud rate
+        /// </summary>
+        private new PM1610ConnectionInfo ConnectionInfo
+        {
+            get { return (PM1610ConnectionInfo)base.ConnectionInfo; }
+        }
         #endregion
 
         #region public methods
@@ -665,17 +673,14 @@ namespace PM1610
                     {
                         if (!DeviceDrv.GetHistoryDelay(ref ts))
                         { ConfigReadingError(); }
-                        // TimeSpan.Minutes is only the minutes part, 0 to 59, not TotalMinutes. A
-                        // 90-minute step reads back as 30, while SetDeviceParameter writes the
-                        // full value.
-                        res = ts.Minutes;
+                        res = (int)ts.TotalMinutes;
                         break;
                     }
                 case 5:
                     {
                         if (!DeviceDrv.GetHistoryStep(ref ts))
                         { ConfigReadingError(); }
-                        res = ts.Minutes;
+                        res = (int)ts.TotalMinutes;
                         break;
                     }
                 case 2:

@@ -55,6 +55,52 @@ namespace DALSANOShared {
       if (fDev != null && deviceInfo.SerialNumber != fDev.SerialNumber) throw new FoundDeviceIsNotDesired();
     }
 
+    #region TYPES
+    /// <summary>
+    /// Единицы значения записи истории (HistoryRecord.ValueUnits)
+    /// </summary>
+    public static class HistoryValueTypes {
+      public const byte None = 0;
+      public const byte Gray = 1;
+      public const byte MicrogrypPerHour = 2;
+    }
+
+    /// <summary>
+    /// События устройства в HistoryRecord.Type. Коды начинаются с 40, чтобы не совпасть с
+    /// HistoryRecordType_Base (0-4) и кодами событий модулей (5-39).
+    /// </summary>
+    public enum DeviceEventTypes {
+      Alarm_DoseEquivalent = 40,
+      Alarm_Dose = 41,
+      Alarm_BatteryVeryLow = 42,
+      Alarm_Chanals = 43,
+      Alarm_RangeExceeded = 44,
+      Alarm_Power = 45,
+      Setup_Reset = 46,
+      Alarm_DoseRateThreshold = 47,
+      AlarmRemovedOrReset_Dose = 48,
+      AlarmRemovedOrReset_DoseRate = 49,
+      Alarm_DoseRateEquivalent = 50,
+      Alarm_DoseRate = 51,
+      Alarm_Measurement = 52,
+      Alarm_Display = 53,
+      Alarm_InnerDenegeration = 54,
+      Alarm_InnerScin = 55,
+      Alarm_AnodeShift = 56,
+      Alarm_AnodeLow = 57,
+      StatusChange_PowerOff = 58,
+      StatusChange_PowerOn = 59,
+      Message_InnerDosePermission = 60,
+      Message_InnerDoseAllowed = 61,
+      Calibration_Start = 62,
+      Calibration_End = 63,
+      Message_NotInformativeDiagnostic = 64,
+      Calibration_SetData = 65,
+      Calibration_Adjust = 66,
+      Calibration_Cancel = 67
+    }
+    #endregion
+
     #region SELF_WORK_PROPS
 
     /// <summary>

@@ -68,7 +68,7 @@ namespace DALSANOShared {
                 }
                 // Invoke runs the dialog on the owner form's UI thread and waits for it to close,
                 // so index is final before the check below.
-                OwnerForm.Invoke(inv, devNames);
+                OwnerForm.Invoke(inv);
               }
             }
           }
