@@ -33,6 +33,7 @@ namespace Tests {
       Assert.Equal(new[] { 0, 3.0, 2.0 }, doses);
       Assert.Equal(9, history.Count);
       Assert.Equal((byte)ADeviceConnection.DeviceEventTypes.Alarm_DoseRate, history[5].Type);
+      Assert.Equal("Alarm_DoseRate", _module.HistoryRecordTypes[history[5].Type]);
       Assert.Equal(0.9, history[4].Value, 6);
     }
 

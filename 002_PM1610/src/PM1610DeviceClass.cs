@@ -23,6 +23,10 @@ namespace PM1610
             {
                 this.HistoryRecordTypes.Add((byte)field.GetValue(null), field.Name);
             }
+            foreach (ADeviceConnection.DeviceEventTypes eventType in Enum.GetValues(typeof(ADeviceConnection.DeviceEventTypes)))
+            {
+                this.HistoryRecordTypes.Add((byte)eventType, eventType.ToString());
+            }
         }
 
         public override string DeviceClassName
