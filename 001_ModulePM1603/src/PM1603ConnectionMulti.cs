@@ -388,7 +388,7 @@ namespace Module_PM1603
                 {
                     throw new Exception(DALSANOShared.Properties.Resources.ResourceManager.GetString("DeviceToProcessIsNotSelected", this.Culture));
                 }
-                else if (selectedIndex == null || selectedIndex > deviceList.Count)
+                else if (selectedIndex == null || selectedIndex >= deviceList.Count)
                 {
                     throw new Exception(DALSANOShared.Properties.Resources.ResourceManager.GetString("DeviceToProcessIsNotSelected", this.Culture));
                 }
