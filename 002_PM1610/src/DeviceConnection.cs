@@ -805,12 +805,10 @@ namespace PM1610
             Connect();
 
             DateTime devtime;
-            // On failure this raises the same message and writing-error event as SetDateTime, even
-            // though it is a read.
             if (!DeviceDrv.GetDeviceTime(out devtime))
             {
-                Exception exception = new Exception(Resources.ResourceManager.GetString("UnableToSetDeviceDatetime", Culture));
-                InvokeDataWritingError(exception);
+                Exception exception = new Exception(Resources.ResourceManager.GetString("UnableToGetDeviceConfigurationParameter", Culture));
+                InvokeDataReadingError(exception);
                 Disconnect();
                 throw exception;
             }
