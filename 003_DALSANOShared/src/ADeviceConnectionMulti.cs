@@ -64,6 +64,7 @@ namespace DALSANOShared {
                     };
 
                     sdby.ShowDialog();
+                    sdby.Dispose();
                   };
                 }
                 // Invoke runs the dialog on the owner form's UI thread and waits for it to close,
