@@ -89,7 +89,7 @@ namespace Module_PM1603
             {
                 // Only record types 3 and 4 count as dose records; every other event type is
                 // dropped even when its time falls inside the range.
-                if ((hr.Type == 3) || (hr.Type == 4))
+                if ((hr.Type == HistoryRecordType_Base.ACCUMULATED_DOSE_DELTA) || (hr.Type == HistoryRecordType_Base.DOSE_RATE))
                 {                    
                     // Both bounds are inclusive, so a record stamped exactly at startDate or
                     // endDate is returned; if startDate is later than endDate the result is empty.

@@ -210,7 +210,7 @@ namespace PM1610
                 {
                     Channel = 0,
                     DateTime = record.ev_DateTime,
-                    Type = 0,
+                    Type = HistoryRecordType_Base.EVENT_PASSED,
                     ValueUnits = ADeviceConnection.HistoryValueTypes.None,
                     DeviceDose = record.ev_Dose
                 };
@@ -229,7 +229,7 @@ namespace PM1610
                 {
                     Channel = 2,
                     DateTime = record.ev_DateTime,
-                    Type = 3,
+                    Type = HistoryRecordType_Base.ACCUMULATED_DOSE_DELTA,
                     ValueUnits = ADeviceConnection.HistoryValueTypes.Gray,
                     DeviceDose = record.ev_Dose
                 };
@@ -274,7 +274,7 @@ namespace PM1610
                 {
                     Channel = 2,
                     DateTime = record.ev_DateTime,
-                    Type = 4,
+                    Type = HistoryRecordType_Base.DOSE_RATE,
                     Value = record.ev_Rate / 1000, //10*3 (i.e 1000) is a microgray/hourin a (microgray/hour) so it shoud be devded by a 1000;
                     ValueUnits = ADeviceConnection.HistoryValueTypes.MicrogrypPerHour,
                     DeviceDose = record.ev_Dose
@@ -306,7 +306,7 @@ namespace PM1610
                 {
                     Channel = 2,
                     DateTime = record.ev_DateTime,
-                    Type = 3,
+                    Type = HistoryRecordType_Base.ACCUMULATED_DOSE_DELTA,
                     ValueUnits = ADeviceConnection.HistoryValueTypes.Gray,
                     Value = delta / 1000,
                     DeviceDose = record.ev_Dose
@@ -317,7 +317,7 @@ namespace PM1610
                 {
                     Channel = 2,
                     DateTime = record.ev_DateTime,
-                    Type = 4,
+                    Type = HistoryRecordType_Base.DOSE_RATE,
                     Value = record.ev_Rate / 1000, //10*3 (i.e 1000) is a microgray/hourin a (microgray/hour) so it shoud be devded by a 1000;
                     ValueUnits = ADeviceConnection.HistoryValueTypes.MicrogrypPerHour,
                     DeviceDose = record.ev_Dose
@@ -470,7 +470,7 @@ namespace PM1610
                         }
                     case DeviceDrv.EVENTTYPE.EVENT_INFO_SETCALDATA:
                         {
-                            historyRecord.Type = (int)ADeviceConnection.DeviceEventTypes.Calibration_SetData; ;
+                            historyRecord.Type = (int)ADeviceConnection.DeviceEventTypes.Calibration_SetData;
                             break;
                         }
                     case DeviceDrv.EVENTTYPE.EVENT_INFO_ADJUST:
@@ -485,9 +485,9 @@ namespace PM1610
                         }
                     }
 
-                // Records whose mapped type equals 6 are left out of the result. Unmapped codes
-                // keep type 0 and are still added.
-                if (historyRecord.Type != 6)
+                // Records whose mapped type is BACKGROUND are left out of the result. Unmapped
+                // codes keep type 0 and are still added.
+                if (historyRecord.Type != HistoryRecordType.BACKGROUND)
                 {
                     hlist.Add(historyRecord);
                 }
@@ -559,26 +559,26 @@ namespace PM1610
 
             switch (parameter)
             {
-                case 0: DeviceDrv.SetLang((int)parameterValue); break;
+                case (byte)ConfigureParams.D_LANGUAGE: DeviceDrv.SetLang((int)parameterValue); break;
                 // Numbers 11 and 12 set dose-rate thresholds 1 and 2. Numbers 7 and 8 turn those
                 // thresholds on and off. Numbers 13, 14, 9 and 10 do the same for dose thresholds.
-                case 11: DeviceDrv.SetDERThreshValue(1, Convert.ToDouble(parameterValue)); break;
-                case 7: DeviceDrv.SetDERThreshState(1, (bool)parameterValue); break;
-                case 12: DeviceDrv.SetDERThreshValue(2, Convert.ToDouble(parameterValue)); break;
-                case 8: DeviceDrv.SetDERThreshState(2, (bool)parameterValue); break;
-                case 13: DeviceDrv.SetDEThreshValue(1, Convert.ToDouble(parameterValue)); break;
-                case 9: DeviceDrv.SetDEThreshState(1, (bool)parameterValue); break;
-                case 14: DeviceDrv.SetDEThreshValue(2, Convert.ToDouble(parameterValue)); break;
-                case 10: DeviceDrv.SetDEThreshState(2, (bool)parameterValue); break;
+                case (byte)ConfigureParams.DOSE_RATE_TH1: DeviceDrv.SetDERThreshValue(1, Convert.ToDouble(parameterValue)); break;
+                case (byte)ConfigureParams.DOSE_RATE_TH1_ENABLED: DeviceDrv.SetDERThreshState(1, (bool)parameterValue); break;
+                case (byte)ConfigureParams.DOSE_RATE_TH2: DeviceDrv.SetDERThreshValue(2, Convert.ToDouble(parameterValue)); break;
+                case (byte)ConfigureParams.DOSE_RATE_TH2_ENABLED: DeviceDrv.SetDERThreshState(2, (bool)parameterValue); break;
+                case (byte)ConfigureParams.DOSE_TH1: DeviceDrv.SetDEThreshValue(1, Convert.ToDouble(parameterValue)); break;
+                case (byte)ConfigureParams.DOSE_TH1_ENABLED: DeviceDrv.SetDEThreshState(1, (bool)parameterValue); break;
+                case (byte)ConfigureParams.DOSE_TH2: DeviceDrv.SetDEThreshValue(2, Convert.ToDouble(parameterValue)); break;
+                case (byte)ConfigureParams.DOSE_TH2_ENABLED: DeviceDrv.SetDEThreshState(2, (bool)parameterValue); break;
                 // The delay and step are given in minutes and converted to a TimeSpan for the
                 // driver.
-                case 6: DeviceDrv.SetHistoryDelay(TimeSpan.FromMinutes(Convert.ToDouble(parameterValue))); break;
-                case 5: DeviceDrv.SetHistoryStep(TimeSpan.FromMinutes(Convert.ToDouble(parameterValue))); break;
-                case 2: DeviceDrv.SetLight((bool)parameterValue); break;
-                case 4: DeviceDrv.SetMeasUnits((bool)parameterValue); break;
-                case 1: DeviceDrv.SetSound(Convert.ToInt32(parameterValue)); break;
-                case 3: DeviceDrv.SetVibro((bool)parameterValue); break;
-                case 16: DeviceDrv.SetHistoryMode((int)parameterValue); break;
+                case (byte)ConfigureParams.HISTORY_DELAY: DeviceDrv.SetHistoryDelay(TimeSpan.FromMinutes(Convert.ToDouble(parameterValue))); break;
+                case (byte)ConfigureParams.HISTORY_STEP: DeviceDrv.SetHistoryStep(TimeSpan.FromMinutes(Convert.ToDouble(parameterValue))); break;
+                case (byte)ConfigureParams.LIGHT_SIGNAL: DeviceDrv.SetLight((bool)parameterValue); break;
+                case (byte)ConfigureParams.MEASURE_UNITS: DeviceDrv.SetMeasUnits((bool)parameterValue); break;
+                case (byte)ConfigureParams.SOUND_LEVEL: DeviceDrv.SetSound(Convert.ToInt32(parameterValue)); break;
+                case (byte)ConfigureParams.VIBRO_SIGNAL: DeviceDrv.SetVibro((bool)parameterValue); break;
+                case (byte)ConfigureParams.HISTORY_TYPE: DeviceDrv.SetHistoryMode((int)parameterValue); break;
             }
         }
 
@@ -606,105 +606,105 @@ namespace PM1610
 
             switch (parameter)
             {
-                case 0:
+                case (byte)ConfigureParams.D_LANGUAGE:
                     {
                         if (!DeviceDrv.GetLang(out value))
                         { ConfigReadingError(); }
                         res = value;
                         break;
                     }
-                case 11:
+                case (byte)ConfigureParams.DOSE_RATE_TH1:
                     {
                         if (!DeviceDrv.GetDERThresh(1, out val, out pf))
                         { ConfigReadingError(); }
                         res = val;
                         break;
                     }
-                case 7:
+                case (byte)ConfigureParams.DOSE_RATE_TH1_ENABLED:
                     {
                         if (!DeviceDrv.GetDERThresh(1, out val, out pf))
                         { ConfigReadingError(); }
                         res = pf;
                         break;
                     }
-                case 12:
+                case (byte)ConfigureParams.DOSE_RATE_TH2:
                     {
                         if (!DeviceDrv.GetDERThresh(2, out val, out pf))
                         { ConfigReadingError(); }
                         res = val;
                         break;
                     }
-                case 8:
+                case (byte)ConfigureParams.DOSE_RATE_TH2_ENABLED:
                     {
                         if (!DeviceDrv.GetDERThresh(2, out val, out pf))
                         { ConfigReadingError(); }
                         res = pf;
                         break;
                     }
-                case 13:
+                case (byte)ConfigureParams.DOSE_TH1:
                     {
                         if (!DeviceDrv.GetDEThresh(1, out val, out pf))
                         { ConfigReadingError(); }
                         res = val;
                         break;
                     }
-                case 9:
+                case (byte)ConfigureParams.DOSE_TH1_ENABLED:
                     {
                         if (!DeviceDrv.GetDEThresh(1, out val, out pf))
                         { ConfigReadingError(); }
                         res = pf;
                         break;
                     }
-                case 14:
+                case (byte)ConfigureParams.DOSE_TH2:
                     {
                         if (!DeviceDrv.GetDEThresh(2, out val, out pf))
                         { ConfigReadingError(); }
                         res = val;
                         break;
                     }
-                case 10:
+                case (byte)ConfigureParams.DOSE_TH2_ENABLED:
                     {
                         if (!DeviceDrv.GetDEThresh(2, out val, out pf))
                         { ConfigReadingError(); }
                         res = pf;
                         break;
                     }
-                case 6:
+                case (byte)ConfigureParams.HISTORY_DELAY:
                     {
                         if (!DeviceDrv.GetHistoryDelay(ref ts))
                         { ConfigReadingError(); }
                         res = (int)ts.TotalMinutes;
                         break;
                     }
-                case 5:
+                case (byte)ConfigureParams.HISTORY_STEP:
                     {
                         if (!DeviceDrv.GetHistoryStep(ref ts))
                         { ConfigReadingError(); }
                         res = (int)ts.TotalMinutes;
                         break;
                     }
-                case 2:
+                case (byte)ConfigureParams.LIGHT_SIGNAL:
                     {
                         if (!DeviceDrv.GetLight(out flag))
                         { ConfigReadingError(); }
                         res = flag;
                         break;
                     }
-                case 4:
+                case (byte)ConfigureParams.MEASURE_UNITS:
                     {
                         if (!DeviceDrv.GetMeasUnits(out flag))
                         { ConfigReadingError(); }
                         res = flag;
                         break;
                     }
-                case 1:
+                case (byte)ConfigureParams.SOUND_LEVEL:
                     {
                         if (!DeviceDrv.GetSound(out vol))
                         { ConfigReadingError(); }
                         res = vol;                        
                         break;
                     }
-                case 3:
+                case (byte)ConfigureParams.VIBRO_SIGNAL:
                     {
                         if (!DeviceDrv.GetVibro(out vib))
                         { ConfigReadingError(); }
@@ -712,14 +712,14 @@ namespace PM1610
                         break;
                     }
                 // Number 15 can only be read. SetDeviceParameter has no case for it.
-                case 15:
+                case (byte)ConfigureParams.NEXT_CALIBRATION_DATE:
                     {
                         if (!DeviceDrv.GetNextCalibrationDate(out calDate))
                         { ConfigReadingError(); }
                         res = calDate;
                         break;
                     }
-                case 16:
+                case (byte)ConfigureParams.HISTORY_TYPE:
                     {
                         int d = 0;
                         if(!DeviceDrv.GetHistoryMode(out d))
@@ -812,9 +812,8 @@ namespace PM1610
                 Disconnect();
                 throw exception;
             }
-            DateTime? res = devtime;
             Disconnect();
-            return res;
+            return devtime;
         }
 
         public override double GetDose(DeviceInfo deviceInfo)
