@@ -114,9 +114,7 @@ namespace Module_PM1603
             {
                 CheckDevice(deviceInfo);
 
-                List<HistoryRecord> historyRecords = dw.GetHistory();
-
-                return historyRecords;
+                return dw.GetHistory();
             }
             catch (Exception ex)
             {
@@ -291,8 +289,7 @@ namespace Module_PM1603
                 // The cast assumes the DateTime parameter always comes back as a boxed DateTime;
                 // any other type throws InvalidCastException, which is reported as a reading
                 // error.
-                DateTime date = (DateTime)GetDeviceParameter((byte)ConfigureParams.DateTime);
-                return date;
+                return (DateTime)GetDeviceParameter((byte)ConfigureParams.DateTime);
             }
             catch (Exception ex)
             {
@@ -312,8 +309,7 @@ namespace Module_PM1603
 
             try
             {
-                double dose = dw.GetDose();
-                return dose;
+                return dw.GetDose();
             }
             catch (Exception ex)
             {
