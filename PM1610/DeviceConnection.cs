@@ -35,7 +35,7 @@ namespace PM1610
         #endregion
 
         #region public methods
-        public void Connect(string comPort, uint boundRate)
+        public void Connect(string comPort, uint baudRate)
         {
             // A second Connect on an open port does nothing and raises no Connected event, so
             // callers can call Connect without tracking state.
@@ -62,11 +62,11 @@ namespace PM1610
 
             // Zero keeps the baud rate already held in ConnectionInfo, so the parameterless
             // Connect uses the stored value.
-            if (boundRate > 0)
-            { ConnectionInfo.BoundRate = boundRate; } // overriding bound rate
+            if (baudRate > 0)
+            { ConnectionInfo.BaudRate = baudRate; } // overriding baud rate
 
             // open port
-            _isPortInit = DeviceDrv.InitPort(ConnectionInfo.ComPort, ConnectionInfo.BoundRate);
+            _isPortInit = DeviceDrv.InitPort(ConnectionInfo.ComPort, ConnectionInfo.BaudRate);
             if (!_isPortInit)
             {
                 // The port name is appended in angle brackets so the message shows which port

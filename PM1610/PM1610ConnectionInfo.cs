@@ -12,6 +12,6 @@ namespace PM1610
         /// <summary>
         /// Kept when Connect is given 0
         /// </summary>
-        public uint BoundRate { get; set; } = 115200;
+        public uint BaudRate { get; set; } = 115200;
     }
 }
