@@ -16,17 +16,17 @@ namespace DALSANOShared.Utils {
     public static void LOAD(string sourceDirectory, string moduleInterface) {
       // Only .dll files directly in this folder are scanned, not subfolders. A missing folder
       // throws here, outside the per-file catch.
-      string[] catalogs = Directory.GetFiles(sourceDirectory, "*.dll");
+      string[] files = Directory.GetFiles(sourceDirectory, "*.dll");
 
-      foreach (string file in catalogs) {
+      foreach (string file in files) {
         try {
-          Assembly Ass = Assembly.LoadFile(file);
-          Type[] aTypes = Ass.GetTypes(); //Получаем типы хранимые в текущей сборке
+          Assembly assembly = Assembly.LoadFile(file);
+          Type[] aTypes = assembly.GetTypes(); //Получаем типы хранимые в текущей сборке
           foreach (Type aType in aTypes) {
             //Проверяем не является ли тип интерфейсом, который наследуется
-            Type IsTypeExist = aType.GetInterface(moduleInterface);
+            Type implementedInterface = aType.GetInterface(moduleInterface);
             // The abstract base class is skipped by comparing type names.
-            if (IsTypeExist != null && aType.ToString() != typeof(ADeviceClass).ToString()) {
+            if (implementedInterface != null && aType.ToString() != typeof(ADeviceClass).ToString()) {
               var inst = (IDeviceClass)Activator.CreateInstance(aType);
               // Plug-ins named "Module Example" are created but never listed or announced.
               if (inst.DeviceClassName != "Module Example") {
